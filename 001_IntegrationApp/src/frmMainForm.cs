@@ -227,7 +227,7 @@ namespace IntegrationApp
 
         private void TopMenuCheckUpdate_Click(object sender, EventArgs e)
         {
-            if (ipGlobal.MgmtSoftware != MgmtSoftwareType.qb2003)
+            if (ipGlobal.MgmtSoftware != MgmtSoftwareType.QuickBooks)
                 return;
 
             try
@@ -266,7 +266,7 @@ namespace IntegrationApp
                 TopMenuSetup_Click(sender, e);
             else
             {
-                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.qb2003 && ipCommon.CheckUpdate())
+                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks && ipCommon.CheckUpdate())
                 {
                     string msg = ipMessages.GetMessage("CheckUpdate");
                     if (String.IsNullOrEmpty(msg))
@@ -281,7 +281,7 @@ namespace IntegrationApp
                     // because the designer creates it disabled.
                     Hide();
                     TopMenuIntegration.Enabled = true;
-                    checkUpdatesToolStripMenuItem.Visible = (ipGlobal.MgmtSoftware == MgmtSoftwareType.qb2003);
+                    checkUpdatesToolStripMenuItem.Visible = (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks);
                 }
             }
         }

@@ -14,6 +14,9 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Json;
 
+using IntegrationCommon.Common;
+using IntegrationCommon.Classes;
+
 namespace IntegrationAppUpdater
 {
     public class frmMain : Form

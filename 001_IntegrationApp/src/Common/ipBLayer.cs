@@ -22,9 +22,9 @@ namespace IntegrationApp.Common
             get
             {
                 string mgmtSoftware = "";
-                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                     mgmtSoftware = "QuickBooks";
-                else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.SageDesktop)
+                else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Peachtree)
                     mgmtSoftware = "Sage";
 
                 return string.Format(ipMessages.GetMessage("TrayIcon_Text"), mgmtSoftware);

@@ -28,7 +28,7 @@ namespace IntegrationApp.Common
         internal int CurrentPaymentIndex { get; set; }
 
         PeachtreeSession SageSession = null;
-        Company SageCompany = null;
+        Sage.Peachtree.API.Company SageCompany = null;
         Timer PaymentTimer = null;
         RequestProcessor3 Processor = null;
         string SessionTicket = null;
@@ -73,7 +73,7 @@ namespace IntegrationApp.Common
             {
                 ipLog.WriteMessageToLogFile("start PaymentTimer_Tick");
 
-                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                     ipCommon.CheckProcess("QBW32");
             }
             catch (Exception ex)
@@ -152,7 +152,7 @@ namespace IntegrationApp.Common
                     return;
                 }
 
-                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                 {
                     GetConfigFilesQB();
                 }
@@ -173,13 +173,13 @@ namespace IntegrationApp.Common
                 TotaltPayments = llExternalPaymentList.Count;
                 CurrentPaymentIndex = 0;
 
-                if (TotaltPayments > 0 && ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                if (TotaltPayments > 0 && ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                 {
                     ipCommon.CheckProcess("QBW32");
                     ipLog.WriteMessageToLogFile("kill QBW32");
                 }
 
-                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                 {
                     //QBVersion for all payments
                     foreach (var item in llExternalPaymentList)
@@ -234,7 +234,7 @@ namespace IntegrationApp.Common
                         var ImportDate = llExternalPaymentList.Where(i => i.AssociationId == item.AssociationId).Min(i => i.Date);
                         ImportDate = ImportDate.AddDays(-7);
 
-                        if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                        if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                         {
                             // A new connection is opened only when this item's QBVersion differs
                             // from the one recorded when the previous company closed. QBVersion
@@ -245,7 +245,7 @@ namespace IntegrationApp.Common
                             OpenCompanyQB(ipCompany);
                             TransactionReport = TransactionReportQB(ImportDate, ipCompany);
                         }
-                        else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.SageBusiness)
+                        else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Peachtree)
                         {
                             OpenCompanySage(ipCompany);
                             CustomerListReport = CustomerReportSage(ipCompany);
@@ -253,14 +253,14 @@ namespace IntegrationApp.Common
                         }
                     }
 
-                    if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                    if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                     {
                         // ForcePayment bypasses the duplicate check entirely. Otherwise the
                         // payment is applied only when the check returns true.
                         if (item.ForcePayment || CheckPaymentQB(TransactionReport, item))
                             ApplyPaymentQB(item);
                     } 
-                    else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.SageBusiness)
+                    else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Peachtree)
                     {
                         if (item.ForcePayment || CheckPaymentSage(TransactionReport, item))
                             ApplyPaymentSage(item);
@@ -272,7 +272,7 @@ namespace IntegrationApp.Common
                     // item and company 2 after the third.
                     if (payment == null || (payment != null && payment.AssociationId != ipCompany.AssociationId))
                     {
-                        if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooksDesktop)
+                        if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                         {
                             CloseCompanyQB(ipCompany);
 
@@ -284,7 +284,7 @@ namespace IntegrationApp.Common
                             if (payment == null || (payment != null && !string.Equals(payment.QBVersion, QBVersion)))
                                 CloseConnectionQB();
                         }
-                        else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.SageBusiness)
+                        else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Peachtree)
                             CloseCompanySage(ipCompany);
 
                         // Posts only this company's payments. Each item carries any

@@ -28,7 +28,7 @@ namespace IntegrationApp.Company
             this.Text = ipMessages.GetMessage("frmCompanyList");
             chkShowAll.Text = ipMessages.GetMessage("chkShowAll");
             // The QB Version column is shown only when the software type is QB.
-            grdCompany.Columns["QBVersion"].Visible =  ipGlobal.MgmtSoftware == MgmtSoftwareType.QB;
+            grdCompany.Columns["QBVersion"].Visible =  ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks;
             LoadCompanies();
 
         }
@@ -55,14 +55,14 @@ namespace IntegrationApp.Company
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QB)
+            if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
             {
                 using (var frm = new frmCompanyEdit())
                 {
                     frm.ShowDialog();
                 }
             }
-            else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Sage)
+            else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Peachtree)
             {
                 ipBLayer.ImportSageCompany(llCompany);
             }
@@ -113,7 +113,7 @@ namespace IntegrationApp.Company
                                                                ipCompany.QBVersion
                                                              });
 
-                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QB)
+                if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                 {
                     // The file check applies to QB only. A missing file gets a note in the cell
                     // and a red background.
@@ -127,7 +127,7 @@ namespace IntegrationApp.Company
             }
 
             btnAdd.Visible = ipGlobal.isEnableIntegration;
-            btnImport.Visible = (ipGlobal.isEnableIntegration && ipGlobal.MgmtSoftware == MgmtSoftwareType.QB && llCompany.Count > 0);
+            btnImport.Visible = (ipGlobal.isEnableIntegration && ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks && llCompany.Count > 0);
         }
 
         private void grdCompany_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -205,9 +205,9 @@ namespace IntegrationApp.Company
         private void bwIntegration_DoWork(object sender, DoWorkEventArgs e)
         {
 
-            if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QB)
+            if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                 ipBLayer.VerifyAccessCompanyFileQB((ipCompany)e.Argument);
-            else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Sage)
+            else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Peachtree)
                 ipBLayer.VerifyAccessCompanyFileSage((ipCompany)e.Argument);
 
         }
@@ -235,7 +235,7 @@ namespace IntegrationApp.Company
                 // scanned. The Import button is shown only for QB with at least one entry, so the
                 // pattern is normally "*.qbw".
                 var DirectoryName = new FileInfo(llCompany.First().FilePath).Directory.FullName;
-                var strPattern = (ipGlobal.MgmtSoftware == MgmtSoftwareType.QB) ? "*.qbw" : "*.*";
+                var strPattern = (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks) ? "*.qbw" : "*.*";
 
                 string[] array = Directory.GetFiles(DirectoryName, strPattern, SearchOption.TopDirectoryOnly);
 

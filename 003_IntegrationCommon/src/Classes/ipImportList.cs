@@ -1,5 +1,4 @@
 using IntegrationCommon.Common;
-using IntegrationCommon.Enums;
 using System.Data.SqlClient;
 using System.Runtime.Serialization;
 

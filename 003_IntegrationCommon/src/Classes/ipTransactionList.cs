@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Runtime.Serialization;
 using IntegrationCommon.Common;
-using IntegrationCommon.Enums;
 
 namespace IntegrationCommon.Classes
 {

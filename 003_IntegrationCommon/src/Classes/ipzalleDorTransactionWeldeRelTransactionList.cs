@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using IntegrationCommon.Common;
 using System.Runtime.Serialization;
-using IntegrationCommon.Enums;
 
 namespace IntegrationCommon.Classes
 {

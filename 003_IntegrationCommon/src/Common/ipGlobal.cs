@@ -3,6 +3,7 @@ using System.Configuration;
 using System.IO;
 using System.Windows.Forms;
 using IntegrationCommon.Classes;
+using Newtonsoft.Json;
 
 namespace IntegrationCommon.Common
 {
@@ -221,6 +222,19 @@ namespace IntegrationCommon.Common
 				// gives 3000.
 				return 1000 * int.Parse(ConfigurationManager.AppSettings["WaitCloseQBFile"] ?? "3");
 			}
+		}
+
+		/// <summary>
+		/// JSON text of a file record, as the service's GetFile call takes it.
+		/// </summary>
+		public static string Serialize(ipFile file)
+		{
+			return JsonConvert.SerializeObject(file);
+		}
+
+		public static T Deserialize<T>(string json)
+		{
+			return JsonConvert.DeserializeObject<T>(json);
 		}
 	}
 }
