@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace IntegrationCommon.Common
@@ -37,6 +38,7 @@ namespace IntegrationCommon.Common
 
                     // Force a reload of a changed section.
                     ConfigurationManager.RefreshSection("appSettings");
+                    ReloadUnderMono();
                 }
             }
             catch (Exception ex)
@@ -72,6 +74,7 @@ namespace IntegrationCommon.Common
 
                     // Force a reload of a changed section.
                     ConfigurationManager.RefreshSection("appSettings");
+                    ReloadUnderMono();
                 }
             }
             catch (Exception ex)
@@ -82,6 +85,17 @@ namespace IntegrationCommon.Common
             {
                 ipLog.WriteMessageToLogFile("end ConfigRemove", false, true);
             }
+        }
+
+        /// <summary>
+        /// Mono's configuration system ignores RefreshSection and keeps the settings it loaded
+        /// first; dropping its loaded configuration makes the next read load the saved file. Under
+        /// .NET Framework the field is not there and nothing happens.
+        /// </summary>
+        private static void ReloadUnderMono()
+        {
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+            system?.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(system, null);
         }
     }
 }
