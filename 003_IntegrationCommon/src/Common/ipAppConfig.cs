@@ -52,7 +52,7 @@ namespace IntegrationCommon.Common
         }
 
         /// <summary>
-        /// Removing a key that is not present is not an error; the file is still saved.
+        /// Removing a key that is not present is not an error; the file is then left as it is.
         /// </summary>
         public static void ConfigRemove(string name)
         {
@@ -65,6 +65,10 @@ namespace IntegrationCommon.Common
                     System.Configuration.Configuration config =
                         ConfigurationManager.OpenExeConfiguration(
                         ConfigurationUserLevel.None);
+
+                    // Nothing to remove: saving an unchanged file under Mono drops its appSettings.
+                    if (config.AppSettings.Settings[name] == null)
+                        return;
 
                     // Remove the Application Setting.
                     config.AppSettings.Settings.Remove(name);
