@@ -1,0 +1,116 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using IntegrationCommon.Common;
+using Xunit;
+
+namespace IntegrationTests
+{
+    /// <summary>
+    /// Runs the web service stand-in (its build output, copied with its sample data to a scratch
+    /// folder) on a free loopback port and points WCFService, FirmId and AuthCode at it.
+    /// </summary>
+    public class ServiceFixture : IDisposable
+    {
+        public const string FirmId = "101";
+        public const string AuthCode = "demo-101";
+
+        public string Folder { get; }
+        public string Url { get; }
+        private readonly Process service;
+        private readonly string[] saved;
+
+        public ServiceFixture()
+        {
+            Folder = ScratchCopy(BuildOutput("stubs", "IntegrationService"));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Url = "http://localhost:" + port + "/IntegrationService/";
+
+            var start = new ProcessStartInfo("mono", "IntegrationService.exe " + port) { WorkingDirectory = Folder, UseShellExecute = false };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            service = Process.Start(start);
+            for (var i = 0; !Answers(); i++)
+            {
+                if (i == 100 || service.HasExited)
+                    throw new InvalidOperationException("The service stand-in does not answer at " + Url);
+                Thread.Sleep(100);
+            }
+
+            saved = new[] { ipGlobal.WCFService, ipGlobal.FirmId, ipGlobal.AuthCode };
+            Settings(Url, FirmId, AuthCode);
+        }
+
+        /// <summary>The net48 build output of a project of this repository, e.g. ("stubs", "IntegrationService").</summary>
+        public static string BuildOutput(params string[] project)
+        {
+            var bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var root = bin.Parent.Parent.Parent.Parent.Parent.FullName;
+            return Path.Combine(Path.Combine(root, Path.Combine(project)), "bin", bin.Parent.Name, bin.Name);
+        }
+
+        public static string ScratchCopy(string folder)
+        {
+            var copy = Path.Combine(Path.GetTempPath(), "it-" + Guid.NewGuid().ToString("N"));
+            foreach (var dir in Directory.GetDirectories(folder, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(copy + dir.Substring(folder.Length));
+            Directory.CreateDirectory(copy);
+            foreach (var file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                File.Copy(file, copy + file.Substring(folder.Length));
+            return copy;
+        }
+
+        private bool Answers()
+        {
+            try
+            {
+                using (var client = new WebClient())
+                    client.DownloadString(Url + "Authorization");
+                return true;
+            }
+            catch (WebException)
+            {
+                return false;
+            }
+        }
+
+        private static void Settings(string wcfService, string firmId, string authCode)
+        {
+            ConfigSave("WCFService", wcfService);
+            ConfigSave("FirmId", firmId);
+            ConfigSave("AuthCode", authCode);
+        }
+
+        /// <summary>
+        /// ipAppConfig.ConfigSave, then drops the settings Mono's ConfigurationManager keeps from its
+        /// first read (its RefreshSection does nothing), so the next read sees the saved value.
+        /// </summary>
+        public static void ConfigSave(string name, string value)
+        {
+            ipAppConfig.ConfigSave(name, value);
+            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null);
+            system?.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(system, null);
+        }
+
+        public void Dispose()
+        {
+            Settings(saved[0], saved[1], saved[2]);
+            if (!service.HasExited)
+                service.Kill();
+            service.WaitForExit(5000);
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    [CollectionDefinition("Service")]
+    public class ServiceCollection : ICollectionFixture<ServiceFixture>
+    {
+    }
+}
