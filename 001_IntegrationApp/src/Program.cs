@@ -17,6 +17,9 @@ namespace IntegrationApp {
       try {
         ipLog.Initialize(ipFolder.alleVioIntegrationFolder);
         ipFolder.CreateClientFolder();
+        IntegrationApp.Common.ipHotFix.CheckAppSettings();
+        IntegrationApp.Common.ipHotFix.MoveDataFolder();
+        IntegrationApp.Common.ipHotFix.FirmConfigFileFixForLF211();
         // Must run before any GetMessage call, including the duplicate-process warning and the
         // catch block.
         ipMessages.FillMessage();

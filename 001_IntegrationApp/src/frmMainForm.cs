@@ -40,6 +40,7 @@ namespace IntegrationApp
 
 		private void TrayMenuExit_Click(object sender, System.EventArgs e)
 		{
+			DoClose = true;
 			Application.Exit();
 		}
 
@@ -69,7 +70,6 @@ namespace IntegrationApp
                     MainTimer.Enabled = false;
                     SeconTimer.Enabled = false;
                     ipTasks.SendLog();
-                    Application.Exit();
                 }
                 else
                 {
@@ -261,10 +261,10 @@ namespace IntegrationApp
 		private void frmMainForm_Shown(object sender, EventArgs e)
         {
             // With no FirmId, the setup dialog opens first. Update checks and hiding to the tray
-            // wait for a configured firm.
+            // follow once a firm is configured.
             if (String.IsNullOrEmpty(ipGlobal.FirmId))
                 TopMenuSetup_Click(sender, e);
-            else
+            if (!String.IsNullOrEmpty(ipGlobal.FirmId))
             {
                 if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks && ipCommon.CheckUpdate())
                 {

@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Linq;
+using IntegrationApp.Common;
+using IntegrationCommon.Classes;
+using IntegrationCommon.Common;
+using Sage.Peachtree.API;
+using Xunit;
+
+namespace IntegrationTests
+{
+    /// <summary>
+    /// The company list of a scratch firm in the client config folder; the firm's file is removed and
+    /// FirmId restored after each test.
+    /// </summary>
+    public class CompanyTests : IDisposable
+    {
+        private readonly string savedFirmId = ipGlobal.FirmId;
+
+        public CompanyTests()
+        {
+            ipAppConfig.ConfigSave("FirmId", "9901");
+        }
+
+        public void Dispose()
+        {
+            File.Delete(ipCompanyBL.FirmConfigFile);
+            ipAppConfig.ConfigSave("FirmId", savedFirmId);
+        }
+
+        private static ipCompany NewCompany(string title)
+        {
+            return new ipCompany { FirmId = int.Parse(ipGlobal.FirmId), LocalCompanyId = ipCompanyBL.GetLocalCompanyId(), Title = title, FilePath = "/tmp/" + title + ".qbw", CreateDate = DateTime.Now, isActive = true };
+        }
+
+        [Fact]
+        public void CompanyList_SaveEditReloadDelete_KeepsTheOthers()
+        {
+            var first = NewCompany("First");
+            var second = NewCompany("Second");
+            var third = NewCompany("Third");
+            Assert.Equal(first.LocalCompanyId + 1, second.LocalCompanyId);
+            foreach (var company in new[] { first, second, third })
+                ipCompanyBL.SaveCompany(company);
+
+            // Saving again with the same LocalCompanyId and AssociationId replaces the entry.
+            second.Title = "Second edited";
+            ipCompanyBL.SaveCompany(second);
+            var llCompany = ipCompanyBL.GetCompanyList();
+            Assert.Equal(new[] { "First", "Second edited", "Third" }, llCompany.Select(i => i.Title));
+
+            // Deleting as the company list does: remove the entry, save the whole list.
+            llCompany.RemoveAll(i => i.LocalCompanyId == first.LocalCompanyId);
+            ipCompanyBL.SaveCompanyList(llCompany);
+            var reloaded = ipCompanyBL.GetCompanyList();
+            Assert.Equal(new[] { second.LocalCompanyId, third.LocalCompanyId }, reloaded.Select(i => i.LocalCompanyId));
+            Assert.Equal("/tmp/Third.qbw", reloaded[1].FilePath);
+        }
+
+        [Fact]
+        public void ImportSageCompany_AddsOnlyCompaniesItDoesNotHold()
+        {
+            var sageData = ServiceFixture.ScratchCopy(Path.Combine(ServiceFixture.BuildOutput("stubs", "Sage.Peachtree.API"), "SageData"));
+            Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", sageData);
+            ipAppConfig.ConfigSave("SageAppKeyId", "test-key");
+            try
+            {
+                var session = new PeachtreeSession();
+                session.Begin(ipGlobal.SageAppKeyId);
+                var sageCompanies = session.CompanyList();
+                Assert.True(sageCompanies.Count >= 2);
+
+                var held = NewCompany("Held");
+                held.SageGuid = sageCompanies[0].Guid;
+                ipCompanyBL.SaveCompany(held);
+
+                ipBLayer.ImportSageCompany(ipCompanyBL.GetCompanyList());
+                ipBLayer.ImportSageCompany(ipCompanyBL.GetCompanyList());
+
+                var llCompany = ipCompanyBL.GetCompanyList();
+                Assert.Equal(sageCompanies.Select(i => i.Guid).OrderBy(i => i), llCompany.Select(i => i.SageGuid).OrderBy(i => i));
+                Assert.Equal("Held", llCompany.Single(i => i.SageGuid == held.SageGuid).Title);
+                var added = llCompany.Single(i => i.SageGuid == sageCompanies[1].Guid);
+                Assert.Equal(sageCompanies[1].CompanyName, added.Title);
+                Assert.Equal(sageCompanies[1].DatabaseName, added.SageDatabaseName);
+                Assert.False(added.AccessVerified);
+            }
+            finally
+            {
+                ipAppConfig.ConfigRemove("SageAppKeyId");
+                Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", null);
+                Directory.Delete(sageData, true);
+            }
+        }
+
+        [Fact]
+        public void FirmConfigFileFixForLF211_VerifiesOnlyThatFirmsUnverifiedCompanies()
+        {
+            var company = NewCompany("Unverified");
+            ipCompanyBL.SaveCompany(company);
+            ipHotFix.FirmConfigFileFixForLF211();
+            Assert.False(ipCompanyBL.GetCompanyList().Single().AccessVerified);
+
+            // Dispose removes the file of firm 211.
+            File.Delete(ipCompanyBL.FirmConfigFile);
+            ipAppConfig.ConfigSave("FirmId", "211");
+            ipCompanyBL.SaveCompany(company);
+            ipHotFix.FirmConfigFileFixForLF211();
+            var fixedCompany = ipCompanyBL.GetCompanyList().Single();
+            Assert.True(fixedCompany.AccessVerified);
+            Assert.Equal(DateTime.Today.AddDays(-5), fixedCompany.LastImportDateTransaction);
+        }
+    }
+}
