@@ -243,6 +243,8 @@ namespace IntegrationApp.Common
                             if (!string.Equals(item.QBVersion, QBVersion))
                                 OpenConnectionQB();
                             OpenCompanyQB(ipCompany);
+                            if (!CheckPaymentMethodQB(ipCompany))
+                                AddPaymentMethodQB(ipCompany);
                             TransactionReport = TransactionReportQB(ImportDate, ipCompany);
                         }
                         else if (ipGlobal.MgmtSoftware == MgmtSoftwareType.Peachtree)
