@@ -21,8 +21,8 @@ namespace IntegrationApp.Common
     public class ipExternalPaymentProcess
     {
         #region Variables
-        System.ComponentModel.BackgroundWorker bw;
-        DataGridView grdIntegration;
+        protected System.ComponentModel.BackgroundWorker bw;
+        protected DataGridView grdIntegration;
 
         internal int TotaltPayments { get; set; }
         internal int CurrentPaymentIndex { get; set; }
@@ -30,12 +30,12 @@ namespace IntegrationApp.Common
         PeachtreeSession SageSession = null;
         Sage.Peachtree.API.Company SageCompany = null;
         Timer PaymentTimer = null;
-        RequestProcessor3 Processor = null;
-        string SessionTicket = null;
-        string Status = "";
-        string IntegrationError = "";
-        string MethodError = "";
-        ipFirm ipFirm = null;
+        protected RequestProcessor3 Processor = null;
+        protected string SessionTicket = null;
+        protected string Status = "";
+        protected string IntegrationError = "";
+        protected string MethodError = "";
+        protected ipFirm ipFirm = null;
         string Query = null;
 
         string PaymentSkiped = IntegrationCommon.Common.ipMessages.GetMessage("PaymentSkipped");
@@ -459,7 +459,7 @@ namespace IntegrationApp.Common
         /// templates read later (QBTransactionRequest.xml and the others) are expected to come from
         /// here. Entries without content, or whose name resolves outside the folder, are skipped.
         /// </summary>
-        void GetConfigFilesQB()
+        protected void GetConfigFilesQB()
         {
             Status = IntegrationCommon.Common.ipMessages.GetMessage("Starting");
             MethodError = "";
@@ -545,7 +545,7 @@ namespace IntegrationApp.Common
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 
-        bool OpenConnectionQB()
+        protected bool OpenConnectionQB()
         {
             bool result = false;
             MethodError = "";
@@ -589,7 +589,7 @@ namespace IntegrationApp.Common
             return result;
         }
 
-        bool CloseConnectionQB()
+        protected bool CloseConnectionQB()
         {
             bool result = false;
             MethodError = "";
@@ -637,7 +637,7 @@ namespace IntegrationApp.Common
             return result;
         }
 
-        bool OpenCompanyQB(ipCompany ipCompany)
+        protected bool OpenCompanyQB(ipCompany ipCompany)
         {
             bool result = false;
             MethodError = "";
@@ -688,7 +688,7 @@ namespace IntegrationApp.Common
             return result;
         }
 
-        bool CloseCompanyQB(ipCompany ipCompany)
+        protected bool CloseCompanyQB(ipCompany ipCompany)
         {
             bool result = false;
             MethodError = "";
@@ -1117,7 +1117,7 @@ namespace IntegrationApp.Common
             }
         }
 
-        bool OpenCompanySage(ipCompany ipCompany)
+        protected bool OpenCompanySage(ipCompany ipCompany)
         {
             bool result = false;
             Status = IntegrationCommon.Common.ipMessages.GetMessage("Starting");
@@ -1187,7 +1187,7 @@ namespace IntegrationApp.Common
             return result;
         }
 
-        bool CloseCompanySage(ipCompany ipCompany)
+        protected bool CloseCompanySage(ipCompany ipCompany)
         {
             bool result = false;
             Status = IntegrationCommon.Common.ipMessages.GetMessage("Starting");
@@ -1232,7 +1232,7 @@ namespace IntegrationApp.Common
             return result;
         }
 
-        CustomerList CustomerReportSage(ipCompany ipCompany)
+        protected CustomerList CustomerReportSage(ipCompany ipCompany)
         {
             CustomerList result = null;
             Status = IntegrationCommon.Common.ipMessages.GetMessage("Starting");
