@@ -73,8 +73,9 @@ namespace IntegrationApp
                 }
                 else
                 {
-                    this.Hide();
+                    // Set before Hide: under Mono, changing ShowInTaskbar on a hidden form shows it again.
                     ShowInTaskbar = false;
+                    this.Hide();
                     e.Cancel = true;
                 }
             }
