@@ -28,6 +28,7 @@ namespace IntegrationTests
         public ServiceFixture()
         {
             Folder = ScratchCopy(BuildOutput("stubs", "IntegrationService"));
+            Directory.CreateDirectory(Path.Combine(Folder, "Update"));
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
