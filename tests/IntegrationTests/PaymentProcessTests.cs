@@ -32,8 +32,8 @@ namespace IntegrationTests
             ipFolder.CreateClientFolder();
             before = Folders.SelectMany(Directory.GetFiles).ToArray();
             savedCompanies = File.Exists(ipCompanyBL.FirmConfigFile) ? File.ReadAllText(ipCompanyBL.FirmConfigFile) : null;
-            ServiceFixture.ConfigSave("WaitCloseQBFile", "0");
-            ServiceFixture.ConfigSave("MgmtSoftwareId", "7");
+            ipAppConfig.ConfigSave("WaitCloseQBFile", "0");
+            ipAppConfig.ConfigSave("MgmtSoftwareId", "7");
             qbData = ServiceFixture.ScratchCopy(Path.GetFullPath(Path.Combine(ServiceFixture.BuildOutput("stubs", "QBXMLRP2Lib"), "..", "..", "..", "SampleData")));
         }
 
@@ -45,7 +45,7 @@ namespace IntegrationTests
                 File.WriteAllText(ipCompanyBL.FirmConfigFile, savedCompanies);
             else
                 File.Delete(ipCompanyBL.FirmConfigFile);
-            ServiceFixture.ConfigSave("MgmtSoftwareId", savedMgmtSoftwareId);
+            ipAppConfig.ConfigSave("MgmtSoftwareId", savedMgmtSoftwareId);
             Directory.Delete(qbData, true);
         }
 
@@ -145,8 +145,8 @@ namespace IntegrationTests
             var sageData = ServiceFixture.ScratchCopy(Path.Combine(ServiceFixture.BuildOutput("stubs", "Sage.Peachtree.API"), "SageData"));
             var savedSageFolder = Environment.GetEnvironmentVariable("SAGE_DATA_FOLDER");
             Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", sageData);
-            ServiceFixture.ConfigSave("MgmtSoftwareId", "8");
-            ServiceFixture.ConfigSave("SageAppKeyId", "test-key");
+            ipAppConfig.ConfigSave("MgmtSoftwareId", "8");
+            ipAppConfig.ConfigSave("SageAppKeyId", "test-key");
             try
             {
                 var company = Company(5, Path.Combine(sageData, "BIRCHPARK.xml"));

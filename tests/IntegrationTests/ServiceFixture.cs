@@ -1,10 +1,8 @@
 using System;
-using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using IntegrationCommon.Common;
 using Xunit;
@@ -84,20 +82,9 @@ namespace IntegrationTests
 
         private static void Settings(string wcfService, string firmId, string authCode)
         {
-            ConfigSave("WCFService", wcfService);
-            ConfigSave("FirmId", firmId);
-            ConfigSave("AuthCode", authCode);
-        }
-
-        /// <summary>
-        /// ipAppConfig.ConfigSave, then drops the settings Mono's ConfigurationManager keeps from its
-        /// first read (its RefreshSection does nothing), so the next read sees the saved value.
-        /// </summary>
-        public static void ConfigSave(string name, string value)
-        {
-            ipAppConfig.ConfigSave(name, value);
-            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null);
-            system?.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(system, null);
+            ipAppConfig.ConfigSave("WCFService", wcfService);
+            ipAppConfig.ConfigSave("FirmId", firmId);
+            ipAppConfig.ConfigSave("AuthCode", authCode);
         }
 
         public void Dispose()

@@ -1,3 +1,4 @@
+using IntegrationCommon.Common;
 using IntegrationCommon.Classes;
 using Xunit;
 
@@ -27,14 +28,14 @@ namespace IntegrationTests
         [Fact]
         public void SignIn_WrongCode_GivesNull()
         {
-            ServiceFixture.ConfigSave("AuthCode", "wrong");
+            ipAppConfig.ConfigSave("AuthCode", "wrong");
             try
             {
                 Assert.Null(ipFirmBL.Authorization());
             }
             finally
             {
-                ServiceFixture.ConfigSave("AuthCode", ServiceFixture.AuthCode);
+                ipAppConfig.ConfigSave("AuthCode", ServiceFixture.AuthCode);
             }
         }
     }
