@@ -70,6 +70,9 @@ namespace IntegrationApp
                     MainTimer.Enabled = false;
                     SeconTimer.Enabled = false;
                     ipTasks.SendLog();
+                    // Removed from the tray now: left to the finalizer, Mono removes it after the
+                    // display is gone and the process does not end.
+                    TrayIcon.Dispose();
                 }
                 else
                 {
