@@ -60,10 +60,7 @@ namespace IntegrationTests
         [Fact]
         public void ImportSageCompany_AddsOnlyCompaniesItDoesNotHold()
         {
-            var sageData = ServiceFixture.ScratchCopy(Path.Combine(ServiceFixture.BuildOutput("stubs", "Sage.Peachtree.API"), "SageData"));
-            Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", sageData);
-            ipAppConfig.ConfigSave("SageAppKeyId", "test-key");
-            try
+            ServiceFixture.WithSageData(sageData =>
             {
                 var session = new PeachtreeSession();
                 session.Begin(ipGlobal.SageAppKeyId);
@@ -84,13 +81,7 @@ namespace IntegrationTests
                 Assert.Equal(sageCompanies[1].CompanyName, added.Title);
                 Assert.Equal(sageCompanies[1].DatabaseName, added.SageDatabaseName);
                 Assert.False(added.AccessVerified);
-            }
-            finally
-            {
-                ipAppConfig.ConfigRemove("SageAppKeyId");
-                Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", null);
-                Directory.Delete(sageData, true);
-            }
+            });
         }
 
         [Fact]

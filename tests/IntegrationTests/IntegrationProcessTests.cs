@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using IntegrationApp.Common;
 using IntegrationCommon.Classes;
 using IntegrationCommon.Common;
@@ -18,41 +16,15 @@ namespace IntegrationTests
     /// Integration Log folders are removed afterwards, and the firm's company list is restored.
     /// </summary>
     [Collection("Service")]
-    public class IntegrationProcessTests : IDisposable
+    public class IntegrationProcessTests : ProcessTests
     {
-        private static readonly string[] Folders = { ipFolder.ClientConfigFolder, ipFolder.ClientIntegrationLogFolder };
-        private readonly ServiceFixture service;
-        private readonly string qbData, resultFolder, savedCompanies, savedMgmtSoftwareId = ipGlobal.MgmtSoftware.ToString("d");
-        private readonly string[] before;
+        private readonly string resultFolder;
 
-        public IntegrationProcessTests(ServiceFixture service)
+        public IntegrationProcessTests(ServiceFixture service) : base(service)
         {
-            this.service = service;
-            ipFolder.CreateClientFolder();
-            before = Folders.SelectMany(Directory.GetFiles).ToArray();
-            savedCompanies = File.Exists(ipCompanyBL.FirmConfigFile) ? File.ReadAllText(ipCompanyBL.FirmConfigFile) : null;
-            ipAppConfig.ConfigSave("WaitCloseQBFile", "0");
-            ipAppConfig.ConfigSave("MgmtSoftwareId", "7");
-            qbData = ServiceFixture.ScratchCopy(Path.GetFullPath(Path.Combine(ServiceFixture.BuildOutput("stubs", "QBXMLRP2Lib"), "..", "..", "..", "SampleData")));
             resultFolder = Path.Combine(service.Folder, "FirmData", ServiceFixture.FirmId, "ImportProcess");
             if (Directory.Exists(resultFolder))
                 Directory.Delete(resultFolder, true);
-        }
-
-        public void Dispose()
-        {
-            foreach (var file in Folders.SelectMany(Directory.GetFiles).Except(before))
-                File.Delete(file);
-            if (savedCompanies != null)
-                File.WriteAllText(ipCompanyBL.FirmConfigFile, savedCompanies);
-            ipAppConfig.ConfigSave("MgmtSoftwareId", savedMgmtSoftwareId);
-            Directory.Delete(qbData, true);
-        }
-
-        private ipCompany Company(int id, string file, bool active = true, bool verified = true)
-        {
-            return new ipCompany { LocalCompanyId = id, AssociationId = id, FirmId = 101, Title = "Company " + id, FilePath = Path.Combine(qbData, file),
-                CreateDate = DateTime.Now, isActive = active, AccessVerified = verified, QBVersion = "Integration" };
         }
 
         private static ipImportRequestParams Params(int id, bool transactionReport, DateTime? from = null)
@@ -64,22 +36,7 @@ namespace IntegrationTests
         /// <summary>Runs a job with the main form's progress rows; returns the rows' statuses.</summary>
         private static List<string> Run(Action<ipIntegrationProcess> job)
         {
-            using (var grid = new DataGridView())
-            {
-                foreach (var name in new[] { "Time", "Method", "Company", "Status" })
-                    grid.Columns.Add(name, name);
-                var bw = new BackgroundWorker { WorkerReportsProgress = true };
-                bw.ProgressChanged += (s, e) =>
-                {
-                    var v = (string[])e.UserState;
-                    if (v[0] == "0")
-                        grid.Rows.Add(DateTime.Now, v[1], v[2], v[3]);
-                    else if (grid.RowCount > 0)
-                        grid.Rows[grid.RowCount - 1].Cells["Status"].Value = v[1];
-                };
-                job(new ipIntegrationProcess(bw, grid));
-                return grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Status"].Value).ToList();
-            }
+            return Run((bw, grid) => job(new ipIntegrationProcess(bw, grid))).Select(r => r[1]).ToList();
         }
 
         private List<ipImportProcess> Results()
@@ -152,12 +109,8 @@ namespace IntegrationTests
         [Fact]
         public void StartIntegration_Sage_SendsCustomersAndReceipts()
         {
-            var sageData = ServiceFixture.ScratchCopy(Path.Combine(ServiceFixture.BuildOutput("stubs", "Sage.Peachtree.API"), "SageData"));
-            var savedSageFolder = Environment.GetEnvironmentVariable("SAGE_DATA_FOLDER");
-            Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", sageData);
             ipAppConfig.ConfigSave("MgmtSoftwareId", "8");
-            ipAppConfig.ConfigSave("SageAppKeyId", "test-key");
-            try
+            ServiceFixture.WithSageData(sageData =>
             {
                 var company = Company(5, "BIRCHPARK.xml");
                 company.SageGuid = new Guid("f7b8f85e-10ed-4d64-a43c-ebc5d0c2edbc");
@@ -171,12 +124,7 @@ namespace IntegrationTests
                 Assert.Contains("Dana Dunn", result.CustomerResult);
                 Assert.Contains("EP-2001", result.TransactionResult);
                 Assert.NotNull(ipCompanyBL.GetCompanyList()[0].LastImportDateTransaction);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", savedSageFolder);
-                Directory.Delete(sageData, true);
-            }
+            });
         }
     }
 }

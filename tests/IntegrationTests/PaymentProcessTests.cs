@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Linq;
 using IntegrationApp.Common;
 using IntegrationCommon.Classes;
@@ -19,40 +17,10 @@ namespace IntegrationTests
     /// Integration Log folders are removed afterwards, and the firm's company list is restored.
     /// </summary>
     [Collection("Service")]
-    public class PaymentProcessTests : IDisposable
+    public class PaymentProcessTests : ProcessTests
     {
-        private static readonly string[] Folders = { ipFolder.ClientConfigFolder, ipFolder.ClientIntegrationLogFolder };
-        private readonly ServiceFixture service;
-        private readonly string qbData, savedCompanies, savedMgmtSoftwareId = ipGlobal.MgmtSoftware.ToString("d");
-        private readonly string[] before;
-
-        public PaymentProcessTests(ServiceFixture service)
+        public PaymentProcessTests(ServiceFixture service) : base(service)
         {
-            this.service = service;
-            ipFolder.CreateClientFolder();
-            before = Folders.SelectMany(Directory.GetFiles).ToArray();
-            savedCompanies = File.Exists(ipCompanyBL.FirmConfigFile) ? File.ReadAllText(ipCompanyBL.FirmConfigFile) : null;
-            ipAppConfig.ConfigSave("WaitCloseQBFile", "0");
-            ipAppConfig.ConfigSave("MgmtSoftwareId", "7");
-            qbData = ServiceFixture.ScratchCopy(Path.GetFullPath(Path.Combine(ServiceFixture.BuildOutput("stubs", "QBXMLRP2Lib"), "..", "..", "..", "SampleData")));
-        }
-
-        public void Dispose()
-        {
-            foreach (var file in Folders.SelectMany(Directory.GetFiles).Except(before))
-                File.Delete(file);
-            if (savedCompanies != null)
-                File.WriteAllText(ipCompanyBL.FirmConfigFile, savedCompanies);
-            else
-                File.Delete(ipCompanyBL.FirmConfigFile);
-            ipAppConfig.ConfigSave("MgmtSoftwareId", savedMgmtSoftwareId);
-            Directory.Delete(qbData, true);
-        }
-
-        private static ipCompany Company(int id, string filePath)
-        {
-            return new ipCompany { LocalCompanyId = id, AssociationId = id, FirmId = 101, Title = "Company " + id, FilePath = filePath,
-                CreateDate = DateTime.Now, isActive = true, AccessVerified = true };
         }
 
         private static ipExternalPaymentList Payment(int associationId, int transactionId, string customer, string customerId, string date, decimal amount)
@@ -65,26 +33,7 @@ namespace IntegrationTests
         /// <summary>Applies the payments with the main form's progress rows; returns each row's Company and Status text.</summary>
         private static List<string> Run(List<ipExternalPaymentList> payments)
         {
-            using (var grid = new DataGridView { AllowUserToAddRows = false })
-            {
-                foreach (var name in new[] { "Time", "Method", "Company", "Status" })
-                    grid.Columns.Add(name, name);
-                var bw = new BackgroundWorker { WorkerReportsProgress = true };
-                bw.ProgressChanged += (s, e) =>
-                {
-                    var v = (string[])e.UserState;
-                    if (v[0] == "0")
-                        grid.Rows.Add(DateTime.Now, v[1], v[2], v[3]);
-                    else if (grid.RowCount > 0)
-                    {
-                        var row = grid.Rows[grid.RowCount - 1];
-                        row.Cells["Company"].Value = row.Cells["Company"].Value + v[2];
-                        row.Cells["Status"].Value = v[1];
-                    }
-                };
-                new ipExternalPaymentProcess(bw, grid).StartApplyPayment(payments);
-                return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Company"].Value + " | " + r.Cells["Status"].Value).ToList();
-            }
+            return Run((bw, grid) => new ipExternalPaymentProcess(bw, grid).StartApplyPayment(payments)).Select(r => r[0] + " | " + r[1]).ToList();
         }
 
         private List<XElement> Ledger(string file)
@@ -101,7 +50,7 @@ namespace IntegrationTests
         [Fact]
         public void StartApplyPayment_QuickBooks_AddsThePaymentWithTheFirmsMethodAndSendsItsTxnIdBack()
         {
-            ipCompanyBL.SaveCompanyList(new List<ipCompany> { Company(1, Path.Combine(qbData, "Company1.qbw")) });
+            ipCompanyBL.SaveCompanyList(new List<ipCompany> { Company(1, "Company1.qbw") });
 
             var statuses = Run(new List<ipExternalPaymentList> { Payment(1, 1901, "Bob Baker", "80000002-1717200000", "2025-06-10", 42m) });
 
@@ -118,7 +67,7 @@ namespace IntegrationTests
         [Fact]
         public void StartApplyPayment_QuickBooksDuplicates_SameReferenceIsAppliedNearDateIsSkippedUnlessForced()
         {
-            ipCompanyBL.SaveCompanyList(new List<ipCompany> { Company(1, Path.Combine(qbData, "Company1.qbw")) });
+            ipCompanyBL.SaveCompanyList(new List<ipCompany> { Company(1, "Company1.qbw") });
             // The ledger holds EP-1001: Alice Able, 150.00 on 2025-06-02.
             var same = Payment(1, 1921, "Alice Able", "80000001-1717200000", "2025-06-02", 150m);
             same.ExternalPaymentId = "EP-1001";
@@ -142,14 +91,10 @@ namespace IntegrationTests
         [Fact]
         public void StartApplyPayment_Sage_AddsAReceiptThatASecondRunSeesAsApplied()
         {
-            var sageData = ServiceFixture.ScratchCopy(Path.Combine(ServiceFixture.BuildOutput("stubs", "Sage.Peachtree.API"), "SageData"));
-            var savedSageFolder = Environment.GetEnvironmentVariable("SAGE_DATA_FOLDER");
-            Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", sageData);
             ipAppConfig.ConfigSave("MgmtSoftwareId", "8");
-            ipAppConfig.ConfigSave("SageAppKeyId", "test-key");
-            try
+            ServiceFixture.WithSageData(sageData =>
             {
-                var company = Company(5, Path.Combine(sageData, "BIRCHPARK.xml"));
+                var company = Company(5, "BIRCHPARK.xml");
                 company.SageGuid = new Guid("f7b8f85e-10ed-4d64-a43c-ebc5d0c2edbc");
                 ipCompanyBL.SaveCompanyList(new List<ipCompany> { company });
                 Func<ipExternalPaymentList> payment = () => Payment(5, 2902, "Evan Ellis", "f3b70476-ff64-475b-8c7d-925e28af7442", "2025-06-06", 120m);
@@ -157,7 +102,7 @@ namespace IntegrationTests
 
                 Run(new List<ipExternalPaymentList> { first });
 
-                Func<List<XElement>> receipts = () => XDocument.Load(company.FilePath).Root.Elements("Receipt").Where(i => (string)i.Attribute("ReferenceNumber") == "EP-2902").ToList();
+                Func<List<XElement>> receipts = () => XDocument.Load(Path.Combine(sageData, "BIRCHPARK.xml")).Root.Elements("Receipt").Where(i => (string)i.Attribute("ReferenceNumber") == "EP-2902").ToList();
                 var receipt = receipts().Single();
                 Assert.Equal(first.SageTransactionId, (Guid)receipt.Attribute("Guid"));
                 Assert.Equal(120m, (decimal)receipt.Attribute("Amount"));
@@ -168,12 +113,7 @@ namespace IntegrationTests
 
                 Assert.Equal(first.SageTransactionId, second.SageTransactionId);
                 Assert.Single(receipts());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", savedSageFolder);
-                Directory.Delete(sageData, true);
-            }
+            });
         }
     }
 }

@@ -66,6 +66,27 @@ namespace IntegrationTests
             return copy;
         }
 
+        /// <summary>
+        /// Runs a test against a scratch copy of the Sage stand-in's sample companies (SAGE_DATA_FOLDER), with
+        /// an application key set; both are taken back afterwards.
+        /// </summary>
+        public static void WithSageData(Action<string> test)
+        {
+            var sageData = ScratchCopy(Path.Combine(BuildOutput("stubs", "Sage.Peachtree.API"), "SageData"));
+            Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", sageData);
+            ipAppConfig.ConfigSave("SageAppKeyId", "test-key");
+            try
+            {
+                test(sageData);
+            }
+            finally
+            {
+                ipAppConfig.ConfigRemove("SageAppKeyId");
+                Environment.SetEnvironmentVariable("SAGE_DATA_FOLDER", null);
+                Directory.Delete(sageData, true);
+            }
+        }
+
         private bool Answers()
         {
             try
