@@ -39,18 +39,11 @@ namespace IntegrationApp
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // FirmId is parsed as an integer wherever a company is created.
-            if (!int.TryParse(txtFirmId.Text.Trim(), out int firmId))
-            {
-                MessageBox.Show("Firm Id must be a number.", "Setup", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return;
-            }
-
             try
             {
                 ipLog.WriteMessageToLogFile("start frmSettings.Save", false, false);
 
-                ipAppConfig.ConfigSave("FirmId", firmId.ToString());
+                ipAppConfig.ConfigSave("FirmId", txtFirmId.Text.Trim());
                 ipAppConfig.ConfigSave("AuthCode", txtAuthCode.Text.Trim());
                 ipAppConfig.ConfigSave("MgmtSoftwareId", ((int)(cmbMgmtSoftware.SelectedIndex == 1 ? MgmtSoftwareType.Peachtree : MgmtSoftwareType.QuickBooks)).ToString());
                 ipAppConfig.ConfigSave("MainTimerInterval", ((int)numMainTimerInterval.Value).ToString());

@@ -41,7 +41,7 @@ namespace IntegrationCommon.Common
                 object value = reader.IsDBNull(i) ? null : reader.GetValue(i);
 
                 if (value == null)
-                    value = property.PropertyType.IsValueType && Nullable.GetUnderlyingType(property.PropertyType) == null ? Activator.CreateInstance(property.PropertyType) : null;
+                    value = type == property.PropertyType && type.IsValueType ? Activator.CreateInstance(type) : null;
                 else if (type.IsEnum)
                     value = Enum.ToObject(type, value);
                 else if (!type.IsInstanceOfType(value))
