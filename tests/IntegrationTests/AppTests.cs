@@ -9,7 +9,7 @@ using Xunit;
 namespace IntegrationTests
 {
     /// <summary>
-    /// The app's service jobs against the stand-in, logging to the client folders as the program does.
+    /// The app's service jobs against the stand-in.
     /// </summary>
     [Collection("Service")]
     public class AppTests
@@ -19,8 +19,6 @@ namespace IntegrationTests
         public AppTests(ServiceFixture service)
         {
             this.service = service;
-            ipLog.Initialize(ipFolder.alleVioIntegrationFolder);
-            ipFolder.CreateClientFolder();
         }
 
         [Fact]

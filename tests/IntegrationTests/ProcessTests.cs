@@ -25,7 +25,6 @@ namespace IntegrationTests
         protected ProcessTests(ServiceFixture service)
         {
             this.service = service;
-            ipFolder.CreateClientFolder();
             before = Folders.SelectMany(Directory.GetFiles).ToArray();
             savedCompanies = File.Exists(ipCompanyBL.FirmConfigFile) ? File.ReadAllText(ipCompanyBL.FirmConfigFile) : null;
             ipAppConfig.ConfigSave("WaitCloseQBFile", "0");

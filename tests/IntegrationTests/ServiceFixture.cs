@@ -11,7 +11,8 @@ namespace IntegrationTests
 {
     /// <summary>
     /// Runs the web service stand-in (its build output, copied with its sample data to a scratch
-    /// folder) on a free loopback port and points WCFService, FirmId and AuthCode at it.
+    /// folder) on a free loopback port and points WCFService, FirmId and AuthCode at it; logs to the
+    /// client folders, which it creates, as Program.Main does.
     /// </summary>
     public class ServiceFixture : IDisposable
     {
@@ -25,6 +26,8 @@ namespace IntegrationTests
 
         public ServiceFixture()
         {
+            ipLog.Initialize(ipFolder.alleVioIntegrationFolder);
+            ipFolder.CreateClientFolder();
             Folder = ScratchCopy(BuildOutput("stubs", "IntegrationService"));
             Directory.CreateDirectory(Path.Combine(Folder, "Update"));
             var listener = new TcpListener(IPAddress.Loopback, 0);
