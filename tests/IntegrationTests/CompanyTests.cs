@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using IntegrationApp.Common;
+using IntegrationApp.Company;
 using IntegrationCommon.Classes;
 using IntegrationCommon.Common;
 using Sage.Peachtree.API;
@@ -55,6 +57,20 @@ namespace IntegrationTests
             var reloaded = ipCompanyBL.GetCompanyList();
             Assert.Equal(new[] { second.LocalCompanyId, third.LocalCompanyId }, reloaded.Select(i => i.LocalCompanyId));
             Assert.Equal("/tmp/Third.qbw", reloaded[1].FilePath);
+        }
+
+        [Fact]
+        public void CompanyEdit_OK_SavesTheAssociationIdTypedOverTheBoxsZero_WhenEditingAndAdding()
+        {
+            ipCompanyBL.SaveCompany(NewCompany("Zero"));
+            foreach (var (company, typed) in new[] { (ipCompanyBL.GetCompanyList().Single(), "5"), (null, "6") })
+                using (var frm = new frmCompanyEdit { ipCompany = company })
+                {
+                    frm.Show();
+                    frm.Controls["numAssociationId"].Controls.OfType<TextBox>().Single().Text = typed;
+                    ((Button)frm.Controls["btnOK"]).PerformClick();
+                }
+            Assert.Equal(new[] { 5, 6 }, ipCompanyBL.GetCompanyList().Select(i => i.AssociationId));
         }
 
         [Fact]

@@ -57,7 +57,8 @@ namespace IntegrationApp.Company
                     ipCompany.CreateDate = DateTime.Now;
                     ipCompany.AccessVerified = false;
                 }
-                else if (ipCompany.AssociationId != (int)numAssociationId.Value)
+                // The typed text, not Value: Mono's NumericUpDown can leave Value behind the first edit of its text.
+                else if (ipCompany.AssociationId != int.Parse(numAssociationId.Text))
                 {
                     // SaveCompany matches on LocalCompanyId and AssociationId, so the entry
                     // under the old AssociationId is removed first.
@@ -68,7 +69,7 @@ namespace IntegrationApp.Company
 
                 ipCompany.Title = txtTitle.Text.Trim();
                 ipCompany.FilePath = txtFilePath.Text.Trim();
-                ipCompany.AssociationId = (int)numAssociationId.Value;
+                ipCompany.AssociationId = int.Parse(numAssociationId.Text);
                 ipCompany.isActive = chkIsActive.Checked;
 
                 ipCompanyBL.SaveCompany(ipCompany);
