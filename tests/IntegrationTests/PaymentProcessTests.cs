@@ -57,7 +57,7 @@ namespace IntegrationTests
             Assert.DoesNotContain(statuses, i => i.EndsWith("Error"));
             var added = Ledger("Company1.qbw").Single(i => (string)i.Element("RefNumber") == "EP-1901");
             Assert.Equal("42.00", (string)added.Element("TotalAmount"));
-            Assert.Equal("alleVio Pay", (string)added.Element("PaymentMethodRef").Element("FullName"));
+            Assert.Equal("Online Pay", (string)added.Element("PaymentMethodRef").Element("FullName"));
             var stored = Stored(1901);
             Assert.Equal((string)added.Element("TxnID"), stored.QBTransactionId);
             Assert.NotNull(stored.AppliedDate);

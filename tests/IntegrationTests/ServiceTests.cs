@@ -21,7 +21,7 @@ namespace IntegrationTests
 
             Assert.Equal(101, firm.FirmId);
             Assert.False(string.IsNullOrEmpty(firm.TokenId));
-            Assert.Equal("alleVio Pay", firm.PaymentMethod);
+            Assert.Equal("Online Pay", firm.PaymentMethod);
             Assert.Equal("ExternalPaymentId", firm.PaymentReference);
         }
 
