@@ -72,6 +72,8 @@ namespace IntegrationAppUpdater
             {
                 ipLog.WriteMessageToLogFile($"start {System.Reflection.MethodBase.GetCurrentMethod().Name}", false, false);
 
+                // The update runs the app when it ends: no tick may run it while files are written.
+                UpdateTimer.Stop();
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(3000);
                 AppUpdate();
