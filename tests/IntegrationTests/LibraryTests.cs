@@ -52,6 +52,8 @@ namespace IntegrationTests
             Assert.True(ipEMail.CheckEMails(null, ';'));
             Assert.True(ipEMail.CheckEMails("ann@example.com;bob.b@mail.example.org", ';'));
             Assert.False(ipEMail.CheckEMails("ann@example.com;bob", ';'));
+            // A part is the address alone, not a text that holds one.
+            Assert.False(ipEMail.CheckEMails("ann@example.com;write to bob@example.org", ';'));
         }
 
         [Fact]

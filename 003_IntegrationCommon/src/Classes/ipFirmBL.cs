@@ -19,9 +19,8 @@ namespace IntegrationCommon.Classes
             try
             {
                 ipLog.WriteMessageToLogFile("start Authorization", false, false);
-                // Values are placed in the query string without URL encoding, so an auth code with
-                // reserved characters changes the query.
-                string reqURL = ipGlobal.WCFService + "Authorization?" + String.Format("FirmId={0}&AuthCode={1}", ipGlobal.FirmId, ipGlobal.AuthCode);
+                // Values are URL-encoded, so an auth code with reserved characters reaches the service as typed.
+                string reqURL = ipGlobal.WCFService + "Authorization?" + String.Format("FirmId={0}&AuthCode={1}", HttpUtility.UrlEncode(ipGlobal.FirmId), HttpUtility.UrlEncode(ipGlobal.AuthCode));
                 string retStr = "";
                 using (var client = new WebClient())
                 {

@@ -47,7 +47,10 @@ namespace IntegrationCommon.Common
             RecordMapperInstance mapper;
             try
             {
-                mapper = recordMappers[classType];
+                lock (recordMappers)
+                {
+                    mapper = recordMappers[classType];
+                }
             }
             catch (KeyNotFoundException ex)
             {

@@ -31,7 +31,7 @@ namespace IntegrationCommon.Common
 
         public static bool CheckEMail(string EMail)
         {
-            string strRegex = @"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*";
+            string strRegex = @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$";
 
             Match bRegularExpressions = Regex.Match(EMail, strRegex, RegexOptions.IgnoreCase);
 
@@ -148,6 +148,8 @@ namespace IntegrationCommon.Common
             }
 
             // Create the client, send the email and dispose the client
+            // Disposing the message releases the attachment's open file handle, also when sending throws.
+            using (message)
             using (SmtpClient client = new SmtpClient())
             {
                 if (strSMTPServer != null)

@@ -121,7 +121,7 @@ namespace IntegrationCommon.Common
                 string eBody = ParseExeption(ex);
 
                 string eSubject = "Error information for IntegrationWCF:" + "<br/><br/>" + eBody + "<br/><br/>" + Params;;
-                ipEMail.SendEmail("IntegrationWCF System", strSenderAddress, arrToEmails, ToBCcEmails, ToCcEmails, false, "IntegrationWCF Error", eBody);
+                ipEMail.SendEmail("IntegrationWCF System", strSenderAddress, arrToEmails, ToBCcEmails, ToCcEmails, false, "IntegrationWCF Error", eSubject);
             }
             catch { }
         }
