@@ -57,13 +57,13 @@ namespace IntegrationApp
 		private bool DoClose = false;
 		/// <summary>
 		/// The window close button only hides the form to the tray. A real shutdown happens only
-		/// when DoClose is set.
+		/// when DoClose is set, or when Windows logs off or shuts down.
 		/// </summary>
 		private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
             try
             {
-                if (DoClose)
+                if (DoClose || e.CloseReason == CloseReason.WindowsShutDown)
                 {
                     // The timers are stopped before the final log send so that no tick can start
                     // work during shutdown.
@@ -157,13 +157,14 @@ namespace IntegrationApp
                 ipLog.WriteMessageToLogFile("start StartIntegration", false, false);
 
                 WriteStatusBar("Integration", ipMessages.GetMessage("Processing"));
-                barProgressBar.Style = ProgressBarStyle.Marquee;
+                StatusBar.Invoke((MethodInvoker)(() => barProgressBar.Style = ProgressBarStyle.Marquee));
                 Application.DoEvents();
                 ipIntegrationProcess.StartIntegration(llRequestParams);
             }
             catch (Exception ex)
             {
                 Log.WriteExeptionToLogFile(ex);
+                bwIntegration.ReportProgress(100, new string[] { "1", "Error", "\r\n" + ex.Message });
             }
             finally
             {
@@ -178,13 +179,14 @@ namespace IntegrationApp
                 ipLog.WriteMessageToLogFile("start StartApplyPayment", false, false);
 
                 WriteStatusBar("ApplyPayment", ipMessages.GetMessage("Processing"));
-                barProgressBar.Style = ProgressBarStyle.Marquee;
+                StatusBar.Invoke((MethodInvoker)(() => barProgressBar.Style = ProgressBarStyle.Marquee));
                 Application.DoEvents();
                 ipExternalPaymentProcess.StartApplyPayment(llExternalPaymentList);
             }
             catch (Exception ex)
             {
                 Log.WriteExeptionToLogFile(ex);
+                bwPayment.ReportProgress(100, new string[] { "1", "Error", "\r\n" + ex.Message });
             }
             finally
             {
@@ -210,6 +212,7 @@ namespace IntegrationApp
 					// The new interval from setup is applied before the timer is restarted below.
 					MainTimer.Interval = ipGlobal.MainTimerInterval;
 			        CheckMenu();
+					TopMenuIntegration.Enabled = true;
 				}
 			}
 			StartMainTimer();

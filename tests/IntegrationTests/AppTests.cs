@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using IntegrationApp;
 using IntegrationApp.Common;
 using IntegrationCommon.Common;
 using Xunit;
@@ -25,6 +27,9 @@ namespace IntegrationTests
         public void SendLog_DeliversTheZippedLogsToTheService()
         {
             ipLog.WriteMessageToLogFile("AppTests.SendLog");
+            // Other jobs send the log too: only what arrives from here on counts.
+            foreach (var earlier in Directory.CreateDirectory(Path.Combine(service.Folder, "Log", "QB")).GetFiles())
+                earlier.Delete();
             var start = DateTime.Now.AddSeconds(-1);
 
             Assert.True(ipTasks.SendLog());
@@ -34,6 +39,21 @@ namespace IntegrationTests
             using (var archive = Ionic.Zip.ZipFile.Read(zip.FullName))
                 Assert.Contains(archive.EntryFileNames, i => i.EndsWith(DateTime.Today.ToString("yyyy-MM-dd") + ".log"));
             Assert.Empty(Directory.GetFiles(ipFolder.ClientLogFolder, "*.zip"));
+        }
+
+        [Fact]
+        public void MainForm_Closing_HidesToTheTrayButLetsAWindowsShutdownClose()
+        {
+            using (var frm = new frmMainForm())
+            {
+                var closing = typeof(frmMainForm).GetMethod("MainForm_FormClosing", BindingFlags.NonPublic | BindingFlags.Instance);
+                var userClosing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+                closing.Invoke(frm, new object[] { frm, userClosing });
+                closing.Invoke(frm, new object[] { frm, shutdown });
+                Assert.True(userClosing.Cancel);
+                Assert.False(shutdown.Cancel);
+            }
         }
 
         /// <summary>

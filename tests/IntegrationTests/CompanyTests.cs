@@ -1,6 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using IntegrationApp.Common;
 using IntegrationApp.Company;
@@ -71,6 +74,40 @@ namespace IntegrationTests
                     ((Button)frm.Controls["btnOK"]).PerformClick();
                 }
             Assert.Equal(new[] { 5, 6 }, ipCompanyBL.GetCompanyList().Select(i => i.AssociationId));
+        }
+
+        [Fact]
+        public void CompanyList_VerifyAgainWhileACheckRuns_IsIgnored()
+        {
+            var company = NewCompany("Checked");
+            File.Copy(Path.Combine(ServiceFixture.BuildOutput("stubs", "QBXMLRP2Lib"), "..", "..", "..", "SampleData", "Company1.qbw"), company.FilePath, true);
+            ipCompanyBL.SaveCompany(company);
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            using (var frm = new frmCompanyList())
+            {
+                frm.Show();
+                var verify = typeof(frmCompanyList).GetMethod("VerifyAccess", BindingFlags.NonPublic | BindingFlags.Instance);
+                var bw = (BackgroundWorker)typeof(frmCompanyList).GetField("bwIntegration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
+                verify.Invoke(frm, null);
+                verify.Invoke(frm, null);
+                // The check ends in a message: close it, then let the check end.
+                while (bw.IsBusy)
+                {
+                    try
+                    {
+                        foreach (var box in Application.OpenForms.OfType<Form>().Where(i => i.GetType().Name == "MessageBoxForm").ToList())
+                            box.BeginInvoke((Action)box.Close);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The check's thread opened its message meanwhile.
+                    }
+                    Application.DoEvents();
+                }
+            }
+            SynchronizationContext.SetSynchronizationContext(null);
+            File.Delete(company.FilePath);
+            Assert.True(ipCompanyBL.GetCompanyList().Single().AccessVerified);
         }
 
         [Fact]

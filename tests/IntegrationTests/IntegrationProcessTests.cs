@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using IntegrationApp;
 using IntegrationApp.Common;
 using IntegrationCommon.Classes;
 using IntegrationCommon.Common;
@@ -72,6 +77,43 @@ namespace IntegrationTests
             Assert.True(llCompany[0].LastImportDateCustomer >= start && llCompany[0].LastImportDateTransaction >= start);
             Assert.True(llCompany[1].LastImportDateCustomer >= start);
             Assert.Equal(old, llCompany[1].LastImportDateTransaction);
+        }
+
+        [Fact]
+        public void MainForm_ManualIntegrationThenPayments_RunOnTheWorkersAndEnd()
+        {
+            ipCompanyBL.SaveCompanyList(new List<ipCompany> { Company(1, "Company1.qbw") });
+            // As on .NET under a debugger, a control touched off its own thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
+            {
+                using (var frm = new frmMainForm())
+                {
+                    // Shown as the tray's Open shows it, without the first showing's update check.
+                    frm.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "frmMainForm_Shown");
+                    frm.Show();
+                    Func<string, object> field = name => typeof(frmMainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
+                    var grid = (DataGridView)field("grdIntegration");
+                    foreach (var (worker, argument, finished) in new (string, object, string)[] {
+                        ("bwIntegration", new List<ipImportRequestParams> { Params(1, true) }, "Finished Integration"),
+                        ("bwPayment", new List<ipExternalPaymentList>(), "Finished ApplyPayment") })
+                    {
+                        var bw = (BackgroundWorker)field(worker);
+                        bw.RunWorkerAsync(argument);
+                        while (bw.IsBusy)
+                            Application.DoEvents();
+                        Assert.Equal(finished, grid.Rows.Cast<DataGridViewRow>().LastOrDefault()?.Cells[1].Value);
+                        Assert.True(((MenuStrip)field("TopMenu")).Enabled);
+                    }
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+            Assert.Equal(1, Results().Single().LocalCompanyId);
         }
 
         [Fact]

@@ -52,7 +52,10 @@ namespace IntegrationTests
         {
             ipCompanyBL.SaveCompanyList(new List<ipCompany> { Company(1, "Company1.qbw") });
 
-            var statuses = Run(new List<ipExternalPaymentList> { Payment(1, 1901, "Bob Baker", "80000002-1717200000", "2025-06-10", 42m) });
+            var payment = Payment(1, 1901, "Bob Baker", "80000002-1717200000", "2025-06-10", 42m);
+            // The company's version label: the run still opens its connection to QuickBooks.
+            payment.QBVersion = "Integration";
+            var statuses = Run(new List<ipExternalPaymentList> { payment });
 
             Assert.DoesNotContain(statuses, i => i.EndsWith("Error"));
             var added = Ledger("Company1.qbw").Single(i => (string)i.Element("RefNumber") == "EP-1901");

@@ -236,11 +236,10 @@ namespace IntegrationApp.Common
 
                         if (ipGlobal.MgmtSoftware == MgmtSoftwareType.QuickBooks)
                         {
-                            // A new connection is opened only when this item's QBVersion differs
-                            // from the one recorded when the previous company closed. QBVersion
-                            // starts as "Integration", so a first item with that version reuses a
-                            // Processor that was never opened in this run.
-                            if (!string.Equals(item.QBVersion, QBVersion))
+                            // A new connection is opened when none is open, or when this item's
+                            // QBVersion differs from the one recorded when the previous company
+                            // closed.
+                            if (Processor == null || !string.Equals(item.QBVersion, QBVersion))
                                 OpenConnectionQB();
                             OpenCompanyQB(ipCompany);
                             if (!CheckPaymentMethodQB(ipCompany))
@@ -1368,6 +1367,7 @@ namespace IntegrationApp.Common
             }
             catch (Exception ex)
             {
+                result = false;
                 Status = "Error";
                 MethodError = "\r\n" + ex.Message;
                 IntegrationError += MethodError;

@@ -67,7 +67,7 @@ namespace IntegrationApp.Common
         /// </summary>
         public static bool SendLog()
         {
-            string fileName = string.Format("{0}_{1}.zip", ipGlobal.FirmId, DateTime.Now.ToString("yyyy-MM-dd-hh-mm-ss"));
+            string fileName = string.Format("{0}_{1}.zip", ipGlobal.FirmId, DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss"));
             bool result = false;
 
             try

@@ -46,9 +46,11 @@ namespace IntegrationApp.Company
                 var LocalCompanyId = int.Parse(grdCompany.SelectedRows[0].Cells["LocalCompanyId"].Value.ToString());
                 var AssociationId = int.Parse(grdCompany.SelectedRows[0].Cells["AssociationId"].Value.ToString());
                 var ipCompany = llCompany.Where(i => i.LocalCompanyId == LocalCompanyId && i.AssociationId == AssociationId).FirstOrDefault();
+                // The BackgroundWorker runs one check at a time: a click while a check runs is ignored.
+                if (bwIntegration.IsBusy)
+                    return;
                 frmProgress = new frmProgress();
                 frmProgress.Show();
-                // The BackgroundWorker must be idle here, because it runs one check at a time.
                 bwIntegration.RunWorkerAsync(ipCompany);
             }
         }
@@ -217,6 +219,11 @@ namespace IntegrationApp.Company
             // This runs on the UI thread once the check ends, then reloads so the Verified icon
             // shows the stored result.
             frmProgress.Close();
+            if (e.Error != null)
+            {
+                ipLog.WriteExeptionToLogFile(e.Error, null);
+                MessageBox.Show(ipMessages.GetMessage("AccessFailed"));
+            }
             LoadCompanies();
         }
 
@@ -241,9 +248,8 @@ namespace IntegrationApp.Company
 
                 foreach (string file in array)
                 {
-                    // An existing entry is matched by an exact, case-sensitive path string. A file
-                    // already in the list under a path written differently gets added again.
-                    if (llCompany.Where(i => i.FilePath == file).Count() > 0)
+                    // An existing entry is matched by its path, ignoring case as Windows paths do.
+                    if (llCompany.Where(i => string.Equals(i.FilePath, file, StringComparison.OrdinalIgnoreCase)).Count() > 0)
                     {
                         continue;
                     }
@@ -271,6 +277,7 @@ namespace IntegrationApp.Company
             catch (Exception ex)
             {
                 ipLog.WriteExeptionToLogFile(ex, null);
+                MessageBox.Show(ipMessages.GetMessage("UnhandledException"));
             }
             finally
             {
