@@ -156,7 +156,7 @@ namespace IntegrationCommon.Common
             try
             {
                 ipLog.WriteMessageToLogFile("start Authorization");
-                var host = ipGlobal.WCFService + string.Format("Authorization?FirmId={0}&AuthCode={1}", ipGlobal.FirmId, ipGlobal.AuthCode);
+                var host = ipGlobal.WCFService + string.Format("Authorization?FirmId={0}&AuthCode={1}", System.Web.HttpUtility.UrlEncode(ipGlobal.FirmId), System.Web.HttpUtility.UrlEncode(ipGlobal.AuthCode));
                 var jsonResult = "";
 
                 // The logged URL leaves out AuthCode so it never reaches the log file.
