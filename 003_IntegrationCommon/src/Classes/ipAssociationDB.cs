@@ -83,8 +83,8 @@ namespace IntegrationCommon.Classes
                         List = new List<ipAssociationKPIList>();
                         while (reader.Read())
                         {
-                            ipAssociationKPIList ipLedger = new ipAssociationKPIList(reader);
-                            List.Add(ipLedger);
+                            ipAssociationKPIList kpi = new ipAssociationKPIList(reader);
+                            List.Add(kpi);
                         }
                         reader.Close();
                     }

@@ -15,7 +15,7 @@ namespace IntegrationCommon.Classes
         /// </summary>
         public static ipFirm Authorization()
         {
-            ipFirm firmList = null;
+            ipFirm firm = null;
             try
             {
                 ipLog.WriteMessageToLogFile("start Authorization", false, false);
@@ -31,7 +31,7 @@ namespace IntegrationCommon.Classes
                     // The firm is nested under AuthorizationResult; if that key is absent, the
                     // indexer returns null and the call throws, which ends in a null result.
                     retStr = o["AuthorizationResult"].ToString();
-                    firmList = Newtonsoft.Json.JsonConvert.DeserializeObject<ipFirm>(retStr);
+                    firm = Newtonsoft.Json.JsonConvert.DeserializeObject<ipFirm>(retStr);
                     ipLog.WriteMessageToLogFile("DeserializeObject ipFirm", false, false);
                 }
             }
@@ -44,7 +44,7 @@ namespace IntegrationCommon.Classes
                 // Runs on success and failure, so every start entry has a matching end entry.
                 ipLog.WriteMessageToLogFile("end Authorization", false, true);
             }
-            return firmList;
+            return firm;
         }
     }
 }

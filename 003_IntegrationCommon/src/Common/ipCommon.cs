@@ -193,7 +193,7 @@ namespace IntegrationCommon.Common
         {
             var bUpdate = false;
             var jsonResult = "";
-            var qbname = "";
+            var localname = "";
             ipFirm ipfm = null;
             List<ipFile> ipfiles = new List<ipFile>();
 
@@ -229,22 +229,22 @@ namespace IntegrationCommon.Common
                     // under the startup folder, with the text "update" removed from their
                     // Directory.
                     if (ipfile.FileName.Contains(".xml") && ipfile.FullPath.Contains("config"))
-                        qbname = Path.Combine(
+                        localname = Path.Combine(
                                     Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                                     "alleVio",
                                     "alleVio Integration",
                                     ipfile.Directory
                                     );
                     else
-                        qbname = Application.StartupPath + "\\" + ipfile.Directory.Replace("update", "");
-                    qbname = qbname + "\\" + ipfile.FileName;
+                        localname = Application.StartupPath + "\\" + ipfile.Directory.Replace("update", "");
+                    localname = localname + "\\" + ipfile.FileName;
 
-                    var qbInfo = new FileInfo(qbname);
+                    var fileInfo = new FileInfo(localname);
                     // A local file counts as current when its write time is at or after the
                     // server's FileDate.
-                    if (File.Exists(qbname) && File.GetLastWriteTime(qbname) >= ipfile.FileDate) continue;
+                    if (File.Exists(localname) && File.GetLastWriteTime(localname) >= ipfile.FileDate) continue;
 
-                    ipLog.WriteMessageToLogFile("file for update " + qbname);
+                    ipLog.WriteMessageToLogFile("file for update " + localname);
 
                     bUpdate = true;
                     break;

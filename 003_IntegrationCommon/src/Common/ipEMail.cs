@@ -33,10 +33,10 @@ namespace IntegrationCommon.Common
         {
             string strRegex = @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$";
 
-            Match bRegularExpressions = Regex.Match(EMail, strRegex, RegexOptions.IgnoreCase);
+            Match match = Regex.Match(EMail, strRegex, RegexOptions.IgnoreCase);
 
             //return true if Email is valid
-            return bRegularExpressions.Success;
+            return match.Success;
         }
 
         public static string[] ExtractEmails(string str)

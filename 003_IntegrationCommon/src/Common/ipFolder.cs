@@ -121,7 +121,7 @@ namespace IntegrationCommon.Common
             /// </summary>
             public static void CreateClientFolder()
             {
-                var pp = "";
+                var folderPath = "";
 
                 try
                 {
@@ -129,9 +129,9 @@ namespace IntegrationCommon.Common
 
                     foreach (var folder in ClientFolders)
                     {
-                        pp = System.IO.Path.Combine(alleVioIntegrationFolder, folder);
-                        if (!Directory.Exists(pp))
-                            Directory.CreateDirectory(pp);
+                        folderPath = System.IO.Path.Combine(alleVioIntegrationFolder, folder);
+                        if (!Directory.Exists(folderPath))
+                            Directory.CreateDirectory(folderPath);
                     }
                 }
                 catch (System.Exception ex)

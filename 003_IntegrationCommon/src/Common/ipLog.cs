@@ -120,8 +120,8 @@ namespace IntegrationCommon.Common
                 string[] arrToEmails = ConfigurationManager.AppSettings["ToEmailAddress"].Split(',');
                 string eBody = ParseExeption(ex);
 
-                string eSubject = "Error information for IntegrationWCF:" + "<br/><br/>" + eBody + "<br/><br/>" + Params;;
-                ipEMail.SendEmail("IntegrationWCF System", strSenderAddress, arrToEmails, ToBCcEmails, ToCcEmails, false, "IntegrationWCF Error", eSubject);
+                string eMessage = "Error information for IntegrationWCF:" + "<br/><br/>" + eBody + "<br/><br/>" + Params;
+                ipEMail.SendEmail("IntegrationWCF System", strSenderAddress, arrToEmails, ToBCcEmails, ToCcEmails, false, "IntegrationWCF Error", eMessage);
             }
             catch { }
         }
