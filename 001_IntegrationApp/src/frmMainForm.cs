@@ -329,7 +329,7 @@ namespace IntegrationApp
 
                 // The check date is saved before checking, so a failing check is retried only
                 // after another hour. When an update is found, the tick ends here even if the
-                // handler returns early because MgmtSoftware is not qb2003.
+                // handler returns early because MgmtSoftware is not QuickBooks.
                 if ((DateTime.Now.Subtract(ipGlobal.LastUpdateDate)).TotalHours >= 1.0)
                 {
                     // Each dated task saves its date before doing the work, so a task that throws
@@ -345,7 +345,7 @@ namespace IntegrationApp
                 if (!Log.LastSendLogDate.HasValue || DateTime.Now.Subtract(ipGlobal.LastSendLogDate).TotalDays >= 1.0)
                 {
                     ipAppConfig.ConfigSave("LastSendLogDate", DateTime.Now.ToString());
-                    bool IsSend = ipTasks.SendLog();
+                    ipTasks.SendLog();
                     Log.LastSendLogDate = DateTime.Now;
                 }
 
@@ -424,18 +424,18 @@ namespace IntegrationApp
 
         public void StartIntegrationRequest()
         {
-            List<ipImportList> IipImportList = new List<ipImportList>();
-            List<ipImportRequestParams> IipImportRequestParams = null;
+            List<ipImportList> llImportList = new List<ipImportList>();
+            List<ipImportRequestParams> llImportRequestParams = null;
             try
             {
                 ipLog.WriteMessageToLogFile("start StartIntegrationRequest", false, false);
 
-                IipImportList = ipBLayer.GetImportList();
-                foreach (var item in IipImportList)
+                llImportList = ipBLayer.GetImportList();
+                foreach (var item in llImportList)
                 {
                     // Each import item carries its own serialized parameter list.
-                    IipImportRequestParams = (List<ipImportRequestParams>)ipCommon.clDeSerialize(item.Params, typeof(List<ipImportRequestParams>));
-                    ipIntegrationProcess.StartRequestIntegration(item, IipImportRequestParams);
+                    llImportRequestParams = (List<ipImportRequestParams>)ipCommon.clDeSerialize(item.Params, typeof(List<ipImportRequestParams>));
+                    ipIntegrationProcess.StartRequestIntegration(item, llImportRequestParams);
                 }
             }
             catch (Exception ex)

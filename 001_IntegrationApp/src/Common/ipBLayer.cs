@@ -52,7 +52,7 @@ namespace IntegrationApp.Common
                 ipLog.WriteMessageToLogFile("Processor.OpenConnection", false, false);
                 // The title shown to QuickBooks is derived from the configured accounting
                 // software, so it reads "QuickBooks" here only when MgmtSoftware is
-                // QuickBooksDesktop.
+                // QuickBooks.
                 Processor.OpenConnection2(string.Empty, GetApplicationTitle, Interop.QBXMLRP2Lib.QBXMLRPConnectionType.localQBD);
                 step = 2;
 

@@ -12,7 +12,7 @@ namespace IntegrationApp.Common
     {
         public ipWebClient(Uri address) : base()
         {
-            WebRequest tempReq = GetWebRequest(address);
+            GetWebRequest(address);
         }
 
         protected override WebRequest GetWebRequest(Uri address)

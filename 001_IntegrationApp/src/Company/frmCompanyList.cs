@@ -96,8 +96,8 @@ namespace IntegrationApp.Company
                 img = (ipCompany.AccessVerified) ? Properties.Resources.c_green : Properties.Resources.c_red;
                 // A null date shows as blank. Dates appear month first, zero-padded, with a
                 // four-digit year.
-                LastImportCustomer = (ipCompany.LastImportDateCustomer == null) ? "" : ((DateTime)ipCompany.LastImportDateCustomer).ToString("MM/dd/yyyy"); ;
-                LastImportTransaction = (ipCompany.LastImportDateTransaction == null) ? "" : ((DateTime)ipCompany.LastImportDateTransaction).ToString("MM/dd/yyyy"); ;
+                LastImportCustomer = (ipCompany.LastImportDateCustomer == null) ? "" : ((DateTime)ipCompany.LastImportDateCustomer).ToString("MM/dd/yyyy");
+                LastImportTransaction = (ipCompany.LastImportDateTransaction == null) ? "" : ((DateTime)ipCompany.LastImportDateTransaction).ToString("MM/dd/yyyy");
                 FilePath = ipCompany.FilePath;
 
                 // Values are positional because AutoGenerateColumns is off, so this array must
