@@ -125,7 +125,7 @@ namespace IntegrationAppUpdater
             string awebresponse = "";
 
             ipFirm ipfirm = null;
-            List<ipFile> lstf = new List<ipFile>();
+            List<ipFile> lstfiles = new List<ipFile>();
 
             try
             {
@@ -140,20 +140,20 @@ namespace IntegrationAppUpdater
                 }
 
                 //check update
-                string aehubaddress = ipGlobal.WCFService + String.Format("CheckUpdate?TokenId={0}", ipfirm.TokenId);
+                string aserviceaddress = ipGlobal.WCFService + String.Format("CheckUpdate?TokenId={0}", ipfirm.TokenId);
                 ipLog.WriteMessageToLogFile(ipGlobal.WCFService + "CheckUpdate", false, false);
 
                 using (System.Net.WebClient cl = new System.Net.WebClient())
                 {
                     cl.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
                     cl.Encoding = Encoding.UTF8;
-                    awebresponse = cl.DownloadString(aehubaddress);
+                    awebresponse = cl.DownloadString(aserviceaddress);
                     awebresponse = System.Json.JsonValue.Parse(awebresponse)["CheckUpdateResult"].ToString();
 
-                    lstf = ipGlobal.Deserialize<List<ipFile>>(awebresponse);
+                    lstfiles = ipGlobal.Deserialize<List<ipFile>>(awebresponse);
                 }
 
-                foreach (ipFile fl in lstf)
+                foreach (ipFile fl in lstfiles)
                 {
                     Application.DoEvents();
 
@@ -196,7 +196,7 @@ namespace IntegrationAppUpdater
                         System.IO.Directory.CreateDirectory(fi.DirectoryName);
 
                     //Загрузить файл
-                    aehubaddress = ipGlobal.WCFService + String.Format("GetFile?TokenId={0}", ipfirm.TokenId);
+                    aserviceaddress = ipGlobal.WCFService + String.Format("GetFile?TokenId={0}", ipfirm.TokenId);
                     ipLog.WriteMessageToLogFile(ipGlobal.WCFService + "GetFile", false, false);
 
                     System.Json.JsonObject parameter = new System.Json.JsonObject();
@@ -206,7 +206,7 @@ namespace IntegrationAppUpdater
                     {
                         cl.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
                         cl.Encoding = Encoding.UTF8;
-                        awebresponse = cl.UploadString(aehubaddress, parameter.ToString());
+                        awebresponse = cl.UploadString(aserviceaddress, parameter.ToString());
                         awebresponse = System.Json.JsonValue.Parse(awebresponse)["GetFileResult"].ToString();
 
                         ipFile lf = ipGlobal.Deserialize<ipFile>(awebresponse);
